@@ -1,0 +1,5 @@
+namespace QuaviNia.XTime.Course.Localization;
+
+public class CourseResource
+{
+}
