@@ -46,7 +46,7 @@ var page = await albums.GetPageAsync(new AlbumsPageRequestDto { NowPage = 1, Pag
 Console.WriteLine($"Album page: {page.Status}, {page.Data.TotalCount} in all");
 foreach (var row in page.Data.Items)
 {
-    Console.WriteLine($"  {row.Title} | channel {row.ChannelTitle} | {row.CategoryList.Count} categories | {row.TagList.Count} tags | created {row.CreationTime:u}");
+    Console.WriteLine($"  {row.Title} | channel {row.ChannelTitle} | {row.CategoryList.Count} categories | {row.TagList.Count} tags | created {row.CreationTime:yyyy-MM-dd HH:mm}");
 }
 
 var videos = services.GetRequiredService<IAlbumVideosAdminAppService>();
