@@ -22,19 +22,23 @@ public class AbpDddApplicationModule : AbpModule
             var type = descriptor.IsKeyedService ? null : descriptor.ImplementationType;
             if (type != null && typeof(ApplicationService).IsAssignableFrom(type))
             {
+                // Looked up once here, not on every resolve: only calls through an interface can be proxied.
+                var proxiedInterface = descriptor.ServiceType.IsInterface
+                    && (type.IsDefined(typeof(AuthorizeAttribute), true)
+                        || type.GetMethods().Any(m => m.IsDefined(typeof(AuthorizeAttribute), true)))
+                    ? descriptor.ServiceType
+                    : null;
                 services[i] = ServiceDescriptor.Describe(descriptor.ServiceType,
-                    provider => CreateService(provider, type, descriptor.ServiceType), descriptor.Lifetime);
+                    provider => CreateService(provider, type, proxiedInterface), descriptor.Lifetime);
             }
         }
     }
 
-    private static object CreateService(IServiceProvider provider, Type type, Type serviceType)
+    private static object CreateService(IServiceProvider provider, Type type, Type proxiedInterface)
     {
         var service = (ApplicationService)ActivatorUtilities.CreateInstance(provider, type);
         service.ServiceProvider = provider;
-        var authorized = type.IsDefined(typeof(AuthorizeAttribute), true)
-            || type.GetMethods().Any(m => m.IsDefined(typeof(AuthorizeAttribute), true));
-        return authorized && serviceType.IsInterface ? AuthorizationProxy.Create(serviceType, service) : service;
+        return proxiedInterface != null ? AuthorizationProxy.Create(proxiedInterface, service) : service;
     }
 }
 
