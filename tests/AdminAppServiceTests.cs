@@ -96,9 +96,12 @@ public class AdminAppServiceTests : CourseTestBase
         }
         await Get<IAlbumsRepository>().InsertAsync(new Albums { ChannelId = Guid.NewGuid() });
 
-        var page = await Get<IAlbumsAdminAppService>().GetPageAsync(new AlbumsPageRequestDto { NowPage = 2, PageSize = 2 });
+        var service = Get<IAlbumsAdminAppService>();
+        var page = await service.GetPageAsync(new AlbumsPageRequestDto { NowPage = 2, PageSize = 2 });
         Assert.Equal(5, page.Data.TotalCount);
-        Assert.Equal(ids[2..4], page.Data.Items.Select(r => r.Id));
+        Assert.Equal(ids.Order().ToList()[2..4], page.Data.Items.Select(r => r.Id));
+        var sorted = await service.GetPageAsync(new AlbumsPageRequestDto { NowPage = 2, PageSize = 2, Sorting = "Title desc" });
+        Assert.Equal([ids[2], ids[1]], sorted.Data.Items.Select(r => r.Id));
     }
 
     [Fact]
@@ -132,11 +135,12 @@ public class AdminAppServiceTests : CourseTestBase
         }
         await service.InsertAsync(new AlbumVideosCreateDto { AlbumId = Guid.NewGuid(), Title = "Lesson 5", Status = 1 });
 
-        var page = await service.GetPageAsync(new AlbumVideosPageRequestDto { AlbumId = albumId, Status = 1, Keyword = "esso", NowPage = 2, PageSize = 2 });
+        var page = await service.GetPageAsync(new AlbumVideosPageRequestDto { AlbumId = albumId, Status = 1, Keyword = "esso", NowPage = 2, PageSize = 2, Sorting = "Title desc" });
         Assert.Equal(3, page.Data.TotalCount);
-        Assert.Equal(ids[3], Assert.Single(page.Data.Items).Id);
+        Assert.Equal(ids[0], Assert.Single(page.Data.Items).Id);
 
         var all = await service.GetPageAsync(new AlbumVideosPageRequestDto { AlbumId = albumId, Keyword = "", PageSize = 3 });
-        Assert.Equal((5, 3), (all.Data.TotalCount, all.Data.Items.Count));
+        Assert.Equal(5, all.Data.TotalCount);
+        Assert.Equal(ids.Order().Take(3), all.Data.Items.Select(v => v.Id));
     }
 }

@@ -48,9 +48,9 @@ namespace QuaviNia.XTime.Course.Course
 
         protected override IQueryable<AlbumCategories> ApplyDefaultSorting(IQueryable<AlbumCategories> query)
         {
-            // Sorting by AlbumId alone leaves the order of categories within one album undefined,
-            // so paging across them can repeat or skip rows.
-            return query.OrderBy(e => e.AlbumId);
+            // Sorting by both key parts gives every row one place, so paging neither repeats nor
+            // skips rows.
+            return query.OrderBy(e => e.AlbumId).ThenBy(e => e.CategoryId);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Dynamic.Core;
 using System.Threading.Tasks;
 using QuaviNia.XTime.Site.Site;
 using QuaviNia.XTime.Course.Course.Admin.Dtos;
@@ -175,9 +176,8 @@ namespace QuaviNia.XTime.Course.Course
                 // 20 rows. The count and the page run as two separate synchronous queries.
                 var count = queryable.Count();
 
-                // No ordering is applied before paging, so rows come back in whatever order the
-                // query returns them.
-                var pagedTags = queryable.PageBy(pagedAndSortedResultRequestDto).ToList();
+                // Rows are ordered by Sorting, or by Id when none is given, before paging.
+                var pagedTags = queryable.OrderBy(string.IsNullOrWhiteSpace(input.Sorting) ? "Id" : input.Sorting).PageBy(pagedAndSortedResultRequestDto).ToList();
                 var pagedTagDto = ObjectMapper.Map<List<AlbumVideos>, List<AlbumVideosPageDto>>(pagedTags);
 
                 response.Data = new PagedResultDto<AlbumVideosPageDto>(count, pagedTagDto);

@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Authorization;
 using System;
 using System.Linq;
+using System.Linq.Dynamic.Core;
 using System.Threading.Tasks;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Content;
@@ -276,7 +277,7 @@ namespace QuaviNia.XTime.Course.Course
             // The count runs on the joined query before Skip/Take, so TotalCount covers every
             // match and not just this page.
             long total = query.LongCount();
-            var list = query
+            var list = query.OrderBy(string.IsNullOrWhiteSpace(sortingDto.Sorting) ? "Id" : sortingDto.Sorting)
                         .Skip(sortingDto.SkipCount)
                         .Take(sortingDto.MaxResultCount)
                         .ToList();

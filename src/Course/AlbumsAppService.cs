@@ -68,12 +68,11 @@ namespace QuaviNia.XTime.Course.Course
         }
 
         /// <summary>
-        /// Used when the request gives no sorting; rows sharing an AlbumId have no set order
-        /// between them.
+        /// Used when the request gives no sorting; rows sharing an AlbumId are ordered by TagId.
         /// </summary>
         protected override IQueryable<AlbumTags> ApplyDefaultSorting(IQueryable<AlbumTags> query)
         {
-            return query.OrderBy(e => e.AlbumId);
+            return query.OrderBy(e => e.AlbumId).ThenBy(e => e.TagId);
         }
     }
 }
