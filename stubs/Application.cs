@@ -9,6 +9,7 @@ using Volo.Abp.Domain.Entities;
 using Volo.Abp.Domain.Repositories;
 using Volo.Abp.Linq;
 using Volo.Abp.ObjectMapping;
+using Volo.Abp.Uow;
 using Volo.Abp.Users;
 
 namespace Volo.Abp.Linq
@@ -41,6 +42,7 @@ namespace Volo.Abp.Application.Services
         protected Type ObjectMapperContext { get; set; }
         protected IObjectMapper ObjectMapper => ServiceProvider.GetRequiredService<IObjectMapper>();
         protected AsyncQueryableExecuter AsyncExecuter { get; } = new();
+        protected UnitOfWork CurrentUnitOfWork => UnitOfWork.Current;
 
         protected Task CheckPolicyAsync(string policyName)
         {

@@ -1,12 +1,14 @@
 // Stand-in for ABP's AbpDddApplicationModule and its authorization interceptor (not served by NuGet
 // here). Microsoft's container has no property injection, so this module creates each application
 // service itself and hands it the service provider; a service whose class or methods carry
-// [Authorize] is returned behind a proxy that checks those attributes before each interface call.
+// [Authorize] is returned behind a proxy that checks those attributes before each interface call
+// and runs the call in its own unit of work.
 using System.Reflection;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 using Volo.Abp.Application.Services;
 using Volo.Abp.Modularity;
+using Volo.Abp.Uow;
 using Volo.Abp.Users;
 
 namespace Volo.Abp.Application;
@@ -63,6 +65,15 @@ public class AuthorizationProxy : DispatchProxy
         {
             currentUser.Check(attribute.Policy);
         }
-        return implementation.Invoke(_target, BindingFlags.DoNotWrapExceptions, null, args, null);
+        var outer = UnitOfWork.Current;
+        UnitOfWork.Current = new UnitOfWork();
+        try
+        {
+            return implementation.Invoke(_target, BindingFlags.DoNotWrapExceptions, null, args, null);
+        }
+        finally
+        {
+            UnitOfWork.Current = outer;
+        }
     }
 }

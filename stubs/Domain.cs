@@ -1,8 +1,10 @@
 // Stand-in for ABP's Volo.Abp.Ddd.Domain entities and repositories and for the database behind them
 // (not served by NuGet here): an in-memory repository keeps its rows for the application's lifetime.
 using System.Linq.Expressions;
+using System.Reflection;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Domain.Entities;
+using Volo.Abp.Uow;
 
 namespace Volo.Abp.Domain.Entities
 {
@@ -32,7 +34,26 @@ namespace Volo.Abp.Domain.Repositories
 
     public abstract class InMemoryRepository<TEntity> : IRepository<TEntity>, ISingletonDependency where TEntity : class
     {
-        protected List<TEntity> Items { get; } = new();
+        private static readonly MethodInfo CloneMethod = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+        private readonly List<TEntity> _items = new();
+
+        /// <summary>The rows; the current unit of work keeps a copy of them from its first touch.</summary>
+        protected List<TEntity> Items
+        {
+            get
+            {
+                UnitOfWork.Current?.Track(this, () =>
+                {
+                    var rows = _items.Select(e => (TEntity)CloneMethod.Invoke(e, null)).ToList();
+                    return () =>
+                    {
+                        _items.Clear();
+                        _items.AddRange(rows);
+                    };
+                });
+                return _items;
+            }
+        }
 
         public Task<IQueryable<TEntity>> GetQueryableAsync() => Task.FromResult(Items.ToList().AsQueryable());
 

@@ -84,6 +84,16 @@ public class AdminAppServiceTests : CourseTestBase
 
         var id = await InsertAlbumAsync("Album", categoryId: Guid.NewGuid());
         Assert.Equal("Category 2", Assert.Single((await service.GetAsync(id)).Data.CategoryList).Title);
+
+        // A failing link step undoes the whole insert or update.
+        var halfInserted = await service.InsertAsync(new AlbumsCreateDto { ChannelId = _channel.Id, Title = "Half", TagList = null });
+        Assert.NotEqual(ResponseStatus.Success, halfInserted.Status);
+        Assert.Equal(id, Assert.Single(await Get<IAlbumsRepository>().GetListAsync(x => true)).Id);
+        Assert.Single(await Get<IAlbumInfosRepository>().GetListAsync(x => true));
+        var halfUpdated = await service.UpdateAsync(id, new AlbumsUpdateDto { Title = "Half", Content = "Half", TagList = null });
+        Assert.NotEqual(ResponseStatus.Success, halfUpdated.Status);
+        var album = (await service.GetAsync(id)).Data;
+        Assert.Equal(("Album", "Album content", 1, 1), (album.Title, album.Content, album.CategoryList.Count, album.TagList.Count));
     }
 
     [Fact]

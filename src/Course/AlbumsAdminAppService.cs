@@ -142,7 +142,7 @@ namespace QuaviNia.XTime.Course.Course
         }
         /// <summary>
         /// The album, its info, its category links and its tag links are all written inside this
-        /// one unit of work.
+        /// one unit of work, and an error rolls all of them back.
         /// </summary>
         [Authorize("Course.Admin.Albums.Create")]
         [UnitOfWork]
@@ -167,6 +167,7 @@ namespace QuaviNia.XTime.Course.Course
             }
             catch (Exception ex)
             {
+                await CurrentUnitOfWork.RollbackAsync();
                 response.Message = ex.Message;
             }
             return response;
@@ -193,6 +194,7 @@ namespace QuaviNia.XTime.Course.Course
             }
             catch (Exception ex)
             {
+                await CurrentUnitOfWork.RollbackAsync();
                 response.Message = ex.Message;
             }
             return response;
