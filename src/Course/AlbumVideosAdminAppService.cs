@@ -177,10 +177,10 @@ namespace QuaviNia.XTime.Course.Course
                 var count = queryable.Count();
 
                 // Rows are ordered by Sorting, or by Id when none is given, before paging.
-                var pagedTags = queryable.OrderBy(string.IsNullOrWhiteSpace(input.Sorting) ? "Id" : input.Sorting).PageBy(pagedAndSortedResultRequestDto).ToList();
-                var pagedTagDto = ObjectMapper.Map<List<AlbumVideos>, List<AlbumVideosPageDto>>(pagedTags);
+                var pagedAlbumVideos = queryable.OrderBy(string.IsNullOrWhiteSpace(input.Sorting) ? "Id" : input.Sorting).PageBy(pagedAndSortedResultRequestDto).ToList();
+                var pagedAlbumVideosDto = ObjectMapper.Map<List<AlbumVideos>, List<AlbumVideosPageDto>>(pagedAlbumVideos);
 
-                response.Data = new PagedResultDto<AlbumVideosPageDto>(count, pagedTagDto);
+                response.Data = new PagedResultDto<AlbumVideosPageDto>(count, pagedAlbumVideosDto);
                 response.Status = XTime.Enum.ResponseStatus.Success;
             }
             catch (Exception ex)
