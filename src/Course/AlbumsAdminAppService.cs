@@ -84,11 +84,11 @@ namespace QuaviNia.XTime.Course.Course
 
 
                 var albumCategories = await _courseAlbumCategoriesRepository.GetQueryableAsync();
-                var _categories = await _categoriesRepository.GetQueryableAsync();
+                var allCategories = await _categoriesRepository.GetQueryableAsync();
                 // This is an inner join, so a link row whose category no longer exists adds
                 // nothing to CategoryList.
                 var categoryList = (from courseAlbumCategories in albumCategories
-                                    join categories in _categories on courseAlbumCategories.CategoryId equals categories.Id
+                                    join categories in allCategories on courseAlbumCategories.CategoryId equals categories.Id
 
                                     where courseAlbumCategories.AlbumId == model.Id
                                     select categories).ToList();
@@ -104,9 +104,9 @@ namespace QuaviNia.XTime.Course.Course
                     }
                 }
                 var albumTags = await _courseAlbumTagsRepository.GetQueryableAsync();
-                var _tags = await _tagsRepository.GetQueryableAsync();
+                var allTags = await _tagsRepository.GetQueryableAsync();
                 var tagList = (from courseAlbumTag in albumTags
-                               join tags in _tags on courseAlbumTag.TagId equals tags.Id
+                               join tags in allTags on courseAlbumTag.TagId equals tags.Id
                                where courseAlbumTag.AlbumId == model.Id
                                select tags).ToList();
                 if (tagList != null)
@@ -155,8 +155,8 @@ namespace QuaviNia.XTime.Course.Course
                 // its Id, and the tag rows also need its SiteId.
                 var albums = await _albumsManager.CreateAsync(input.ChannelId, input.Title, input.SEOTitle, input.SEOKeyword, input.SEODescription, input.Code, input.Synopsis, input.AuthorName, input.Thumb, input.TotalCount, input.VirtualViewCount, input.VirtualFavoriteCount, input.VirtualShareCount, input.ShareICO, input.IsTop, input.IsHot, input.Status, input.Sort);
                 var courseInfo = await _courseAlbumInfosManager.CreateAsync(albums.Id ,input.Content);
-                var courseCategories = await _courseAlbumCategoriesManager.CreateAsync(albums.Id ,input.CategoryList);
-                var courseTags = await _courseAlbumTagsManager.CreateAsync(albums.Id ,albums.SiteId ,input.TagList);
+                await _courseAlbumCategoriesManager.CreateAsync(albums.Id ,input.CategoryList);
+                await _courseAlbumTagsManager.CreateAsync(albums.Id ,albums.SiteId ,input.TagList);
                 response.Data = ObjectMapper.Map<Albums, AlbumsCreateResponseDto>(albums);
                 response.Data.Content = courseInfo.Content;
                 // CategoryList and TagList in the response are copied from the input, not read
@@ -182,9 +182,9 @@ namespace QuaviNia.XTime.Course.Course
                 // keyed by the returned album's Id.
                 var albums = await _albumsManager.UpdateAsync(id, input.Title, input.SEOTitle, input.SEOKeyword, input.SEODescription, input.Code, input.Synopsis, input.AuthorName, input.Thumb, input.TotalCount, input.VirtualViewCount, input.VirtualFavoriteCount, input.VirtualShareCount, input.ShareICO, input.IsTop, input.IsHot, input.Status, input.Sort);
                 var courseInfo = await _courseAlbumInfosManager.UpdateAsync(albums.Id ,input.Content);
-                var courseCategories = await _courseAlbumCategoriesManager.UpdateAsync(albums.Id ,input.CategoryList);
+                await _courseAlbumCategoriesManager.UpdateAsync(albums.Id ,input.CategoryList);
                 // Unlike creation, the tag update is not given a SiteId.
-                var courseTags = await _courseAlbumTagsManager.UpdateAsync(albums.Id ,input.TagList);
+                await _courseAlbumTagsManager.UpdateAsync(albums.Id ,input.TagList);
                 response.Data = ObjectMapper.Map<Albums, AlbumsUpdateResponseDto>(albums);
                 response.Data.Content = courseInfo.Content;
                 // As with creation, the category and tag lists in the response echo the input.
@@ -250,7 +250,7 @@ namespace QuaviNia.XTime.Course.Course
             // This is an inner join on channel, so an album whose channel row is missing is left
             // out of both the total and the page.
             var query = (from album in albums
-                         join channels in channel on album.ChannelId equals (Guid)channels.Id
+                         join channels in channel on album.ChannelId equals channels.Id
 
                          select new AlbumsPageDto
                          {
